@@ -1,0 +1,18 @@
+/// <summary>Electric shock: hurts the target by _value percent of its max HP each second.</summary>
+public class Skill_ElectricShock : Skill
+{
+    public override ESkill skillId
+    {
+        get { return ESkill.ELECTRIC_SHOCK; }
+    }
+
+    protected override int hpPerTick
+    {
+        get { return -1; }
+    }
+
+    public void Play(HeroUnit _onwer, float _value, float _time, HeroUnit _target)
+    {
+        Begin(_target, _value, _time);
+    }
+}

@@ -1,0 +1,23 @@
+/// <summary>Stuns the target: its cast stops.</summary>
+public class Skill_Stun : Skill
+{
+    public override ESkill skillId
+    {
+        get { return ESkill.STUN; }
+    }
+
+    public override bool isPhysics
+    {
+        get { return true; }
+    }
+
+    protected override bool stopsCasting
+    {
+        get { return true; }
+    }
+
+    public void Play(HeroUnit _onwer, float _time, HeroUnit _target)
+    {
+        Begin(_target, 0, _time);
+    }
+}
