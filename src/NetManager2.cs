@@ -32,7 +32,7 @@ public class NetManager2 : MonoBehaviour {
     //버전코드                                                          
     public static int versionCode { get; private set; }
 
-    private string server_url = "https://hop0.gameserver.example/projectb/";
+    private string server_url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://hop0.gameserver.example/projectb/";
 
     private const float TIME_OUT = 20.0f;
 
@@ -371,9 +371,9 @@ public class NetManager2 : MonoBehaviour {
         wwwForm.AddField("client_secret", _clientSecret);
         wwwForm.AddField("redirect_uri", _redirect_uri);
         wwwForm.AddField("grant_type", "authorization_code");
-        // This one call goes to Google's OAuth token endpoint rather than the game server, and its
-        // parser discards the reply.
-        StartCoroutine(ServerInterctionRoutine1("https://accounts.google.com/o/oauth2/token", wwwForm, _onFinish, Parser_GetAccessToken_Google));
+        // This one call goes to Google's OAuth token endpoint rather than the game server; its
+        // parser hands on the token that Send_CreateOrFindEmailId_Google takes.
+        StartCoroutine(ServerInterctionRoutine1(Environment.GetEnvironmentVariable("GOOGLE_TOKEN_URL") ?? "https://accounts.google.com/o/oauth2/token", wwwForm, _onFinish, Parser_GetAccessToken_Google));
 
     }
 
@@ -450,7 +450,8 @@ public class NetManager2 : MonoBehaviour {
     }
 
     private object Parser_GetAccessToken_Google(string _serverData) {
-        return null;
+        ServerData_GetAccessToken_Google data = JsonUtility.FromJson<ServerData_GetAccessToken_Google>(_serverData);
+        return data;
     }
 
     private object Parser_BanInfo(string _serverData) {
@@ -483,7 +484,8 @@ public class NetManager2 : MonoBehaviour {
     }
 
     private ServerData_CreateOrFindEmailId Parser_CreateOrFindEmailId_Google(string _serverData) {
-        return null;
+        ServerData_CreateOrFindEmailId serverData = JsonUtility.FromJson<ServerData_CreateOrFindEmailId>(_serverData);
+        return serverData;
     }
 
 #endregion
