@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 
 /// <summary>
 /// The bosses by stage, and how far the player may go: each rebirth story watched allows the next
@@ -20,7 +21,7 @@ public class BossManager
 
     public static int GetAllowedBossStageByRebirth()
     {
-        int index = System.Math.Min(RebirthScenarioManager.ins.GetLastWatchedScenario() + 1, DicBoss.MAX_STAGE_INDEX);
+        int index = Mathf.Min(RebirthScenarioManager.ins.GetLastWatchedScenario() + 1, DicBoss.MAX_STAGE_INDEX);
         return DicBoss.dicData[index].stage;
     }
 }

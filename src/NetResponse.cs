@@ -35,24 +35,10 @@ public class Response_PvpMaching : Response_UserState
     public ServerData_RankingUser enemy;
 }
 
-/// <summary>One player in a ranking, with the record it is ranked by.</summary>
-public class ServerData_RankingUser
+/// <summary>One player in a ranking: the record it posted, its rank and its PvP results.</summary>
+public class ServerData_RankingUser : Request_RankingPoint2
 {
     public int rank;
-    public string gameId;
-    public string userName;
-    public int bestStage;
-    public long bestStagePlayTime;
-    public int stage;
-    public int rebirthCount;
-    public int rankPoint;
-    public int hero_1;
-    public int hero_2;
-    public int hero_3;
-    public int hero_4;
-    public int hero_5;
-    public string heros_star;
-    public string heros_rating;
     public int pvpPoint;
     public int pvpWin;
     public int pvpLose;

@@ -20,17 +20,13 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
+    public class WaitForSecondsRealtime
     {
         internal readonly float seconds;
         public WaitForSecondsRealtime(float time) { seconds = time; }
