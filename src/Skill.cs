@@ -29,6 +29,12 @@ public abstract class Skill : MonoBehaviour
         get { return 0; }
     }
 
+    /// <summary>value percent of the target's max HP.</summary>
+    protected float maxHpPersent
+    {
+        get { return target.unitHP.maxHp * value / 100f; }
+    }
+
     public void Init()
     {
         gameObject.name = skillId.ToString();
@@ -54,7 +60,7 @@ public abstract class Skill : MonoBehaviour
 
     protected virtual void OnTick()
     {
-        target.AddHp(hpPerTick * target.unitHP.maxHp * value / 100f);
+        target.AddHp(hpPerTick * maxHpPersent);
     }
 
     private IEnumerator Run(float _time)

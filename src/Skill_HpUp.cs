@@ -12,7 +12,7 @@ public class Skill_HpUp : Skill
     {
         if (_sign > 0)
         {
-            amount = target.unitHP.maxHp * value / 100f;
+            amount = maxHpPersent;
         }
         target.unitHP.maxHp += _sign * amount;
         target.AddHp(_sign > 0 ? amount : 0);

@@ -10,7 +10,7 @@ public class Skill_Recovery : Skill
     {
         if (_sign > 0)
         {
-            target.AddHp(target.unitHP.maxHp * value / 100f);
+            target.AddHp(maxHpPersent);
         }
     }
 

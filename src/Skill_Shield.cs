@@ -12,7 +12,7 @@ public class Skill_Shield : Skill
     {
         if (_sign > 0)
         {
-            amount = target.unitHP.maxHp * value / 100f;
+            amount = maxHpPersent;
         }
         target.shield = UnityEngine.Mathf.Max(0, target.shield + _sign * amount);
     }
