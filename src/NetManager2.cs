@@ -278,6 +278,7 @@ public class NetManager2 : MonoBehaviour {
             PResult result = new PResult();
             result.SetSuccess(response_rankingPvp);
             _onFinish(result);
+            Destroy(gameObject);
         }
     }
 
@@ -297,6 +298,7 @@ public class NetManager2 : MonoBehaviour {
             PResult result = new PResult();
             result.SetSuccess(lastest_ServerData_RankingBest);
             _onFinish(result);
+            Destroy(gameObject);
         }
     }
 
@@ -318,6 +320,7 @@ public class NetManager2 : MonoBehaviour {
             PResult result = new PResult();
             result.SetSuccess(lastest_ServerData_Ranking);
             _onFinish(result);
+            Destroy(gameObject);
         }
     }
 
@@ -517,7 +520,12 @@ public class NetManager2 : MonoBehaviour {
                         // The parser runs inside this coroutine before _onFinish, so the static
                         // caches and ban fields are already updated when the callback sees the
                         // result.
-                        result.SetSuccess(_parser(request.downloadHandler.text));
+                        try {
+                            result.SetSuccess(_parser(request.downloadHandler.text));
+                        } catch (Exception e) {
+                            // A 200 reply that cannot be parsed is a failure, not an aborted routine.
+                            result.SetFail(PResultCode.SERVER_ERROR, NetCode.ToMsg(request.responseCode, e.Message));
+                        }
                     } else {
                         result.SetSuccess(null);
                     }
