@@ -9,7 +9,7 @@ public class HeroUnit : Unit
 {
     public EUnitSide unitSide;
     public UnitInfo unitInfo = new UnitInfo();
-    public bool isCasting1;
+    public bool isCasting;
     public int atk = 100;
     public float atkPersent;
     public float matkPersent;

@@ -580,13 +580,13 @@ public class JavisSkill
                     if (_targets[i] != null && _targets[i].isLive_canTarget)
                     {
                         // The cast to HeroUnit is not null-checked, so a non-hero target here
-                        // would throw when isCasting1 is read.
+                        // would throw when isCasting is read.
                         var enemy = _targets[i] as HeroUnit;
 
                         // Only targets that are casting at this moment get interrupted. The shared
                         // Skill_CancelCasting comes from the holder, and no prefab is instantiated
                         // for it.
-                        if (enemy.isCasting1)
+                        if (enemy.isCasting)
                         {
                             Skill_CancelCasting skill = SkillResourcesHolder.ins.Get(ESkill.CANCEL_CASTING) as Skill_CancelCasting;
                             skill.Play(enemy);
@@ -752,7 +752,7 @@ public class JavisSkillAI
                     {
                         for (int i = 0; i < UnitManager.ins.GetPlayerHeroOnField().Length; i++)
                         {
-                            if (UnitManager.ins.GetPlayerHeroOnField()[i].isLive1 == false)
+                            if (UnitManager.ins.GetPlayerHeroOnField()[i].isLive == false)
                             {
                                 continue;
                             }
@@ -774,7 +774,7 @@ public class JavisSkillAI
                         // For enemy-side casters, the hittable units are the ones checked.
                         for (int i = 0; i < UnitManager.ins.GetHitableUnits().Count; i++)
                         {
-                            if (UnitManager.ins.GetHitableUnits()[i].isLive1 == false)
+                            if (UnitManager.ins.GetHitableUnits()[i].isLive == false)
                             {
                                 continue;
                             }

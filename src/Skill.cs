@@ -47,7 +47,7 @@ public abstract class Skill : MonoBehaviour
         target.skills.Add(this);
         if (stopsCasting)
         {
-            target.isCasting1 = false;
+            target.isCasting = false;
         }
         Apply(1);
         StartCoroutine(Run(_time));

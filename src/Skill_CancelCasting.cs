@@ -10,6 +10,6 @@ public class Skill_CancelCasting : Skill
 
     public void Play(HeroUnit _target)
     {
-        _target.isCasting1 = false;
+        _target.isCasting = false;
     }
 }

@@ -9,14 +9,14 @@ public class Unit : MonoBehaviour
     public int unitCode;
     public UnittHP unitHP = new UnittHP();
 
-    public bool isLive1
+    public bool isLive
     {
         get { return unitHP.hp > 0; }
     }
 
     public bool isLive_canTarget
     {
-        get { return isLive1 && gameObject.activeSelf; }
+        get { return isLive && gameObject.activeSelf; }
     }
 
     protected virtual void Awake()

@@ -44,7 +44,7 @@ public class SkillTests
     {
         var during = new Dictionary<ESkill, Func<HeroUnit, bool>>
         {
-            [ESkill.STUN] = h => !h.isCasting1, [ESkill.FREEZING] = h => !h.isCasting1, [ESkill.SILENCE] = h => !h.isCasting1,
+            [ESkill.STUN] = h => !h.isCasting, [ESkill.FREEZING] = h => !h.isCasting, [ESkill.SILENCE] = h => !h.isCasting,
             [ESkill.ATK_UP] = h => h.atkPersent == 10, [ESkill.ATK_DOWN] = h => h.atkPersent == -10,
             [ESkill.MATK_UP] = h => h.matkPersent == 10, [ESkill.MATK_DOWN] = h => h.matkPersent == -10,
             [ESkill.DEF_UP] = h => h.defPersent == 10, [ESkill.DEF_DOWN] = h => h.defPersent == -10,
@@ -59,7 +59,7 @@ public class SkillTests
         {
             if (JavisSkill.CreateSkill2(skill) == null || skill == ESkill.LEADER_BONUS) continue;
             var target = targets[skill] = Hero(EUnitSide.Enemy);
-            target.isCasting1 = true;
+            target.isCasting = true;
             target.unitHP.hp = 500;
             Cast(skill, owner, target);
             if (skill == ESkill.RECOVERY) continue;
@@ -134,14 +134,14 @@ public class SkillTests
         var owner = Hero(EUnitSide.Player);
         var caster = Hero(EUnitSide.Enemy);
         var idle = Hero(EUnitSide.Enemy);
-        caster.isCasting1 = true;
+        caster.isCasting = true;
         JavisSkill.Play(Set(100, 100), ESkill.CANCEL_CASTING, null, owner, new List<Unit> { caster, idle });
-        Assert.False(caster.isCasting1);
+        Assert.False(caster.isCasting);
         Assert.Equal(1000, caster.unitHP.hp);
 
-        caster.isCasting1 = true;
+        caster.isCasting = true;
         JavisSkill.Play(Set(100, 100), ESkill.ATK_CANCEL_CASTING, null, owner, new List<Unit> { caster, idle });
-        Assert.False(caster.isCasting1);
+        Assert.False(caster.isCasting);
         Assert.Equal(900, caster.unitHP.hp);
         Assert.Equal(900, idle.unitHP.hp);
     }
