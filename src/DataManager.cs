@@ -33,7 +33,7 @@ public class DataManager
     }
 
     /// <summary>0 for a hero the player does not hold.</summary>
-    public int GetUnitRating1(int _heroId)
+    public int GetUnitRating(int _heroId)
     {
         return heroRatings.GetValueOrDefault(_heroId);
     }

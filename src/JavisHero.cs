@@ -3,9 +3,9 @@
 /// </summary>
 public class JavisHero
 {
-    public static int GetRating1(int _heroId)
+    public static int GetRating(int _heroId)
     {
-        return DataManager.ins.GetUnitRating1(_heroId);
+        return DataManager.ins.GetUnitRating(_heroId);
     }
 
     /// <summary>

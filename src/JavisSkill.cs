@@ -684,8 +684,8 @@ public class JavisSkill
 
     public static InfoSkillSet[] GetAllSkillSet(int _heroId)
     {
-        int rating1 = JavisHero.GetRating1(_heroId);
-        InfoSkillSet[] skillset = DicHero.GetSkillOrder(_heroId, rating1);
+        int rating = JavisHero.GetRating(_heroId);
+        InfoSkillSet[] skillset = DicHero.GetSkillOrder(_heroId, rating);
 
 
         return skillset;

@@ -60,7 +60,7 @@ public class JavisSpriteName
 
     public static string GetHeroRatingSmall(int _heroId)
     {
-        var rating = JavisHero.GetRating1(_heroId);
+        var rating = JavisHero.GetRating(_heroId);
         return GetRatingFrame(rating);
     }
 

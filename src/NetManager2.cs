@@ -211,7 +211,7 @@ public class NetManager2 : MonoBehaviour {
         // stars 3,5,4,2,1 give "3;5;4;2;1".
         for (int i = 0; i < DataManager.ins.equipHero1.Length; i++) {
             requester.heros_star += DataManager.ins.GetHeroStar(DataManager.ins.equipHero1[i]).ToString();
-            requester.heros_rating += DataManager.ins.GetUnitRating1(DataManager.ins.equipHero1[i]).ToString();
+            requester.heros_rating += DataManager.ins.GetUnitRating(DataManager.ins.equipHero1[i]).ToString();
             if (i + 1 < DataManager.ins.equipHero1.Length) {
                 requester.heros_star += ";";
                 requester.heros_rating += ";";
@@ -244,7 +244,7 @@ public class NetManager2 : MonoBehaviour {
 
         for (int i = 0; i < DataManager.ins.equipHero1.Length; i++) {
             requester.heros_star += DataManager.ins.GetHeroStar(DataManager.ins.equipHero1[i]).ToString();
-            requester.heros_rating += DataManager.ins.GetUnitRating1(DataManager.ins.equipHero1[i]).ToString();
+            requester.heros_rating += DataManager.ins.GetUnitRating(DataManager.ins.equipHero1[i]).ToString();
             if (i + 1 < DataManager.ins.equipHero1.Length) {
                 requester.heros_star += ";";
                 requester.heros_rating += ";";
