@@ -70,7 +70,7 @@ public class NetManager2 : MonoBehaviour {
     /// </summary>
     /// <param name="_onFinish">받기 성공 했을 경우 Data 부분이 ServerData_Notice 입니다.</param>
     public void Send_Notice(Action<PResult> _onFinish) {
-        StartCoroutine(ServerInterctionRoutine1(server_url + "Notice", null, _onFinish, Parser_Notice));
+        StartCoroutine(ServerInteractionRoutine(server_url + "Notice", null, _onFinish, Parser_Notice));
     }
     #endregion
 
@@ -81,7 +81,7 @@ public class NetManager2 : MonoBehaviour {
         requester.FillData(_userName, _playTime, _base64Data);
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(requester));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "GmSaveGame", wwwForm, _onFinish, null));
+        StartCoroutine(ServerInteractionRoutine(server_url + "GmSaveGame", wwwForm, _onFinish, null));
     }
 
     public void Request_PvpResult_LoseForce(Action<PResult> _onFinish) {
@@ -90,7 +90,7 @@ public class NetManager2 : MonoBehaviour {
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(request));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "PvpResult", wwwForm, _onFinish, Parser_PvpResult));
+        StartCoroutine(ServerInteractionRoutine(server_url + "PvpResult", wwwForm, _onFinish, Parser_PvpResult));
     }
 
     public void Request_PvpResult(Action<PResult> _onFinish) {
@@ -99,7 +99,7 @@ public class NetManager2 : MonoBehaviour {
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(request));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "PvpResult", wwwForm, _onFinish, Parser_PvpResult));
+        StartCoroutine(ServerInteractionRoutine(server_url + "PvpResult", wwwForm, _onFinish, Parser_PvpResult));
     }
 
     public void Request_PvpMatching(Action<PResult> _onFinish) {
@@ -108,7 +108,7 @@ public class NetManager2 : MonoBehaviour {
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(request));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "PvpMatching", wwwForm, _onFinish, Parser_PvpMaching));
+        StartCoroutine(ServerInteractionRoutine(server_url + "PvpMatching", wwwForm, _onFinish, Parser_PvpMaching));
     }
 
     public void Request_TestPlay(string _targetUser, Action<PResult> _onFinish) {
@@ -117,7 +117,7 @@ public class NetManager2 : MonoBehaviour {
         request.gameId = DataManager.gameId;
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(request));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "GmTestPlay", wwwForm, _onFinish, null));
+        StartCoroutine(ServerInteractionRoutine(server_url + "GmTestPlay", wwwForm, _onFinish, null));
     }
 
     public void Request_SaveGame2(double _playTime, string _base64Data, Action<PResult> _onFinish) {
@@ -131,7 +131,7 @@ public class NetManager2 : MonoBehaviour {
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(request));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "SaveGame2", wwwForm, _onFinish, Parser_SaveGame));
+        StartCoroutine(ServerInteractionRoutine(server_url + "SaveGame2", wwwForm, _onFinish, Parser_SaveGame));
     }
 
     public void Request_BanInfo(string _gameId, Action<PResult> _onFinish) {
@@ -142,7 +142,7 @@ public class NetManager2 : MonoBehaviour {
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(requester));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "BanInfo2", wwwForm, _onFinish, Parser_BanInfo));
+        StartCoroutine(ServerInteractionRoutine(server_url + "BanInfo2", wwwForm, _onFinish, Parser_BanInfo));
     }
 
     public void Request_PurchaseInfo(string _productId, int _cost, string _orderInfo, Action<PResult> _onFinish) {
@@ -156,7 +156,7 @@ public class NetManager2 : MonoBehaviour {
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(requester));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "PurchaseInfo", wwwForm, _onFinish, null));
+        StartCoroutine(ServerInteractionRoutine(server_url + "PurchaseInfo", wwwForm, _onFinish, null));
     }
 
     public void Request_RankingBestUpdate2(Action<PResult> _onFinish) {
@@ -164,7 +164,7 @@ public class NetManager2 : MonoBehaviour {
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(requester));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "RankingBestUpdate2", wwwForm, _onFinish, Parser_RankinkBestUpdate2));
+        StartCoroutine(ServerInteractionRoutine(server_url + "RankingBestUpdate2", wwwForm, _onFinish, Parser_RankinkBestUpdate2));
     }
 
     public void Request_RankingPoint2(Action<PResult> _onFinish) {
@@ -172,7 +172,7 @@ public class NetManager2 : MonoBehaviour {
         
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("request_json", JsonUtility.ToJson(requester));
-        StartCoroutine(ServerInterctionRoutine1(server_url + "RankingPoint2", wwwForm, _onFinish, Parser_RankingPoint2));
+        StartCoroutine(ServerInteractionRoutine(server_url + "RankingPoint2", wwwForm, _onFinish, Parser_RankingPoint2));
     }
 
     /// <summary>
@@ -273,7 +273,7 @@ public class NetManager2 : MonoBehaviour {
             requester.AutoFill();
             WWWForm wwwForm = new WWWForm();
             wwwForm.AddField("request_json", JsonUtility.ToJson(requester));
-            StartCoroutine(ServerInterctionRoutine1(server_url + "RankingPvp", wwwForm, _onFinish, Parser_RankingPvp));
+            StartCoroutine(ServerInteractionRoutine(server_url + "RankingPvp", wwwForm, _onFinish, Parser_RankingPvp));
         } else {
             PResult result = new PResult();
             result.SetSuccess(response_rankingPvp);
@@ -293,7 +293,7 @@ public class NetManager2 : MonoBehaviour {
 
             WWWForm wwwForm = new WWWForm();
             wwwForm.AddField("request_json", JsonUtility.ToJson(requester));
-            StartCoroutine(ServerInterctionRoutine1(server_url + "RankingBest2", wwwForm, _onFinish, Parser_RankingBest));
+            StartCoroutine(ServerInteractionRoutine(server_url + "RankingBest2", wwwForm, _onFinish, Parser_RankingBest));
         } else {
             PResult result = new PResult();
             result.SetSuccess(lastest_ServerData_RankingBest);
@@ -315,7 +315,7 @@ public class NetManager2 : MonoBehaviour {
             Request_RankingPoint2 requester = Make_Request_RankingPoint();
             WWWForm wwwForm = new WWWForm();
             wwwForm.AddField("request_json", JsonUtility.ToJson(requester));
-            StartCoroutine(ServerInterctionRoutine1(server_url + "Ranking2", wwwForm, _onFinish, Parser_Ranking2));
+            StartCoroutine(ServerInteractionRoutine(server_url + "Ranking2", wwwForm, _onFinish, Parser_Ranking2));
         } else {
             PResult result = new PResult();
             result.SetSuccess(lastest_ServerData_Ranking);
@@ -344,27 +344,27 @@ public class NetManager2 : MonoBehaviour {
         // These account calls send plain form fields, while the game calls send a single
         // request_json field holding the serialised request.
         wwwForm.AddField("game_id", _gameId);
-        StartCoroutine(ServerInterctionRoutine1(server_url + "ServerLogin", wwwForm, _onFinish, Parser_ServerLogin));
+        StartCoroutine(ServerInteractionRoutine(server_url + "ServerLogin", wwwForm, _onFinish, Parser_ServerLogin));
     }
 
     public void Send_SetUserName(string _gameId, string _userName, Action<PResult> _onFinish) {
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("game_id", _gameId);
         wwwForm.AddField("user_name", _userName);
-        StartCoroutine(ServerInterctionRoutine1(server_url + "SetUserName", wwwForm, _onFinish, Parser_SetUserName));
+        StartCoroutine(ServerInteractionRoutine(server_url + "SetUserName", wwwForm, _onFinish, Parser_SetUserName));
     }
 
     public void Send_GuestToGoogle(string _guestId, string _googleId, Action<PResult> _onFinish) {
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("guest_id", _guestId);
         wwwForm.AddField("google_id", _googleId);
-        StartCoroutine(ServerInterctionRoutine1(server_url + "GuestToGoogle", wwwForm, _onFinish, Parser_GuestToGoogle));
+        StartCoroutine(ServerInteractionRoutine(server_url + "GuestToGoogle", wwwForm, _onFinish, Parser_GuestToGoogle));
     }
 
     public void Send_GetVersion(string _market, Action<PResult> _onFinish) {
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("market", _market);
-        StartCoroutine(ServerInterctionRoutine1(server_url + "GetVersion", wwwForm, _onFinish, Parser_GetVersion));
+        StartCoroutine(ServerInteractionRoutine(server_url + "GetVersion", wwwForm, _onFinish, Parser_GetVersion));
     }
 
     public void Send_GetAccessToken_Google(string _authCode, string _clientID, string _clientSecret, string _redirect_uri, Action<PResult> _onFinish) {
@@ -376,7 +376,7 @@ public class NetManager2 : MonoBehaviour {
         wwwForm.AddField("grant_type", "authorization_code");
         // This one call goes to Google's OAuth token endpoint rather than the game server; its
         // parser hands on the token that Send_CreateOrFindEmailId_Google takes.
-        StartCoroutine(ServerInterctionRoutine1(Environment.GetEnvironmentVariable("GOOGLE_TOKEN_URL") ?? "https://accounts.google.com/o/oauth2/token", wwwForm, _onFinish, Parser_GetAccessToken_Google));
+        StartCoroutine(ServerInteractionRoutine(Environment.GetEnvironmentVariable("GOOGLE_TOKEN_URL") ?? "https://accounts.google.com/o/oauth2/token", wwwForm, _onFinish, Parser_GetAccessToken_Google));
 
     }
 
@@ -384,21 +384,21 @@ public class NetManager2 : MonoBehaviour {
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("create_mode", _createMode);
         wwwForm.AddField("create_id", _createID);
-        StartCoroutine(ServerInterctionRoutine1(server_url + "CreateUser", wwwForm, _onFinish, Parser_CreateUser));
+        StartCoroutine(ServerInteractionRoutine(server_url + "CreateUser", wwwForm, _onFinish, Parser_CreateUser));
     }
 
     public void Send_CreateOrFindEmailId_Google(string _accessToken, Action<PResult> _onFinish) {
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("access_token", _accessToken);
-        StartCoroutine(ServerInterctionRoutine1(server_url + "CreateOrFindEmailId_Google", wwwForm, _onFinish, Parser_CreateOrFindEmailId_Google));
+        StartCoroutine(ServerInteractionRoutine(server_url + "CreateOrFindEmailId_Google", wwwForm, _onFinish, Parser_CreateOrFindEmailId_Google));
     }
 
 #region [ Server paser ]
     /// <summary>
-    /// The parser signature every ServerInterctionRoutine1 call uses: it receives the raw reply
+    /// The parser signature every ServerInteractionRoutine call uses: it receives the raw reply
     /// text and returns the object placed in PResult. A null parser gives a null success payload.
     /// </summary>
-    private delegate object Parsing_Notice_Delegate(string _serverData);
+    private delegate object Parsing_Delegate(string _serverData);
     private object Parser_GetVersion(string _serverData) {
         ServerData_GetVersion data = JsonUtility.FromJson<ServerData_GetVersion>(_serverData);
         return data;
@@ -499,7 +499,7 @@ public class NetManager2 : MonoBehaviour {
     /// Posts the form, polls every 0.5 s of real time and calls _onFinish exactly once with a
     /// success or a failure, then disposes the request and destroys this GameObject.
     /// </summary>
-    private IEnumerator ServerInterctionRoutine1(string url, WWWForm _form, Action<PResult> _onFinish, Parsing_Notice_Delegate _parser) {
+    private IEnumerator ServerInteractionRoutine(string url, WWWForm _form, Action<PResult> _onFinish, Parsing_Delegate _parser) {
         UnityWebRequest request = UnityWebRequest.Post(url, _form);
         request.SendWebRequest();
 
