@@ -161,7 +161,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_Stun>();
                             skill.Init();
-                            skill.Play(_onwer, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(_onwer, _skillset.skill_time, target);
                         }
                     }
                 }
@@ -179,7 +179,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_Freezing>();
                             skill.Init();
-                            skill.Play(_onwer, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(_onwer, _skillset.skill_time, target);
                         }
                     }
                 }
@@ -199,7 +199,7 @@ public class JavisSkill
                         _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                         var skill = _objSkill.GetComponent<Skill_Recovery>();
                         skill.Init();
-                        skill.Play(_onwer, (int)heal, target as HeroUnit);
+                        skill.Play(_onwer, (int)heal, target);
                     }
                 }
                 break;
@@ -217,7 +217,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_Play>();
                             skill.Init();
-                            skill.Play(_onwer, (int)play, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(_onwer, (int)play, _skillset.skill_time, target);
                         }
                     }
                     break;
@@ -235,7 +235,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_Poison>();
                                 skill.Init();
-                                skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -254,7 +254,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_Burn>();
                                 skill.Init();
-                                skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -273,7 +273,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_AtkUp>();
                             skill.Init();
-                            skill.Play(atk, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(atk, _skillset.skill_time, target);
                         }
                     }
                     break;
@@ -291,7 +291,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_AtkDown>();
                                 skill.Init();
-                                skill.Play(atk, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(atk, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -310,7 +310,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_MatkUp>();
                                 skill.Init();
-                                skill.Play(_onwer, play, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(_onwer, play, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -329,7 +329,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_MatkDown>();
                                 skill.Init();
-                                skill.Play(_onwer, play, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(_onwer, play, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -348,7 +348,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_DefDown>();
                                 skill.Init();
-                                skill.Play(_onwer, play, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(_onwer, play, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -369,7 +369,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_DefUp>();
                                 skill.Init();
-                                skill.Play(_onwer, (int)def, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(_onwer, (int)def, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -388,7 +388,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_MdefUp>();
                                 skill.Init();
-                                skill.Play(_onwer, (int)def, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(_onwer, (int)def, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -407,7 +407,7 @@ public class JavisSkill
                                 _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                                 var skill = _objSkill.GetComponent<Skill_MdefDown>();
                                 skill.Init();
-                                skill.Play(_onwer, def, _skillset.skill_time, target as HeroUnit);
+                                skill.Play(_onwer, def, _skillset.skill_time, target);
                             }
                         }
                     }
@@ -426,7 +426,7 @@ public class JavisSkill
                         _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                         var skill = _objSkill.GetComponent<Skill_Shield>();
                         skill.Init();
-                        skill.Play(_onwer, shield, _skillset.skill_time, target as HeroUnit);
+                        skill.Play(_onwer, shield, _skillset.skill_time, target);
                     }
                 }
 
@@ -449,7 +449,7 @@ public class JavisSkill
                         _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                         var skill = _objSkill.GetComponent<Skill_HpUp>();
                         skill.Init();
-                        skill.Play(_onwer, hp, _skillset.skill_time, target as HeroUnit);
+                        skill.Play(_onwer, hp, _skillset.skill_time, target);
                     }
                 }
                 break;
@@ -466,7 +466,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_Blinded>();
                             skill.Init();
-                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target);
                         }
                     }
                 }
@@ -484,7 +484,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_Silence>();
                             skill.Init();
-                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target);
                         }
                     }
                 }
@@ -502,7 +502,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_StateCurePhysics>();
                             skill.Init();
-                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target);
                         }
                     }
                 }
@@ -520,7 +520,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_ElectricShock>();
                             skill.Init();
-                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target);
                         }
                     }
                 }
@@ -541,7 +541,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_HitRateDown>();
                             skill.Init();
-                            skill.Play(hit, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(hit, _skillset.skill_time, target);
                         }
                     }
                 }
@@ -559,7 +559,7 @@ public class JavisSkill
                             _objSkill = GameObject.Instantiate<GameObject>(_resSkill);
                             var skill = _objSkill.GetComponent<Skill_HitRateUp>();
                             skill.Init();
-                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target as HeroUnit);
+                            skill.Play(_onwer, _skillset.skill_value, _skillset.skill_time, target);
                         }
                     }
                 }
@@ -685,10 +685,7 @@ public class JavisSkill
     public static InfoSkillSet[] GetAllSkillSet(int _heroId)
     {
         int rating = JavisHero.GetRating(_heroId);
-        InfoSkillSet[] skillset = DicHero.GetSkillOrder(_heroId, rating);
-
-
-        return skillset;
+        return DicHero.GetSkillOrder(_heroId, rating);
     }
 
     /// <summary>
@@ -795,7 +792,7 @@ public class JavisSkillAI
         }
         catch (Exception)
         {
-            return true; ;
+            return true;
         }
         return false;
     }

@@ -21,8 +21,7 @@ public class JavisStage
     public static int GetCanStoryRebirthStage()
     {
         var last = RebirthScenarioManager.ins.GetLastWatchedScenario();
-        int nextStage = RebirthScenarioManager.ins.GetNextScenarioStage(last);
-        return nextStage;
+        return RebirthScenarioManager.ins.GetNextScenarioStage(last);
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ public class JavisUI
                 return "book_ic_job_supporter";
 
             default:
-                return "icon_class_tanker"; ;
+                return "icon_class_tanker";
         }
     }
 }

@@ -42,8 +42,7 @@ public class NetManager2 : MonoBehaviour {
     /// </summary>
     public static NetManager2 Get() {
         GameObject goNetManager2 = new GameObject("NetManager2");
-        NetManager2 netManager2 = goNetManager2.AddComponent<NetManager2>();
-        return netManager2;
+        return goNetManager2.AddComponent<NetManager2>();
     }
 
     /// <summary>
@@ -400,8 +399,7 @@ public class NetManager2 : MonoBehaviour {
     /// </summary>
     private delegate object Parsing_Delegate(string _serverData);
     private object Parser_GetVersion(string _serverData) {
-        ServerData_GetVersion data = JsonUtility.FromJson<ServerData_GetVersion>(_serverData);
-        return data;
+        return JsonUtility.FromJson<ServerData_GetVersion>(_serverData);
     }
 
     private object Parser_ServerLogin(string _serverData) {
@@ -443,18 +441,15 @@ public class NetManager2 : MonoBehaviour {
     }
 
     private object Parser_SetUserName(string _serverData) {
-        ServerData_SetUserName data = JsonUtility.FromJson<ServerData_SetUserName>(_serverData);
-        return data;
+        return JsonUtility.FromJson<ServerData_SetUserName>(_serverData);
     }
 
     private object Parser_GuestToGoogle(string _serverData) {
-        ServerData_GuestToGoogle data = JsonUtility.FromJson<ServerData_GuestToGoogle>(_serverData);
-        return data;
+        return JsonUtility.FromJson<ServerData_GuestToGoogle>(_serverData);
     }
 
     private object Parser_GetAccessToken_Google(string _serverData) {
-        ServerData_GetAccessToken_Google data = JsonUtility.FromJson<ServerData_GetAccessToken_Google>(_serverData);
-        return data;
+        return JsonUtility.FromJson<ServerData_GetAccessToken_Google>(_serverData);
     }
 
     private object Parser_BanInfo(string _serverData) {
@@ -471,24 +466,21 @@ public class NetManager2 : MonoBehaviour {
     }
 
     private object Parser_RankingBest(string _serverData) {
-        NetManager2.lastest_ServerData_RankingBest = JsonUtility.FromJson<ServerData_RankingBest>(_serverData);
+        lastest_ServerData_RankingBest = JsonUtility.FromJson<ServerData_RankingBest>(_serverData);
         RankingManager.SetLastBestRankingUpdateTime();
-        return NetManager2.lastest_ServerData_RankingBest;
+        return lastest_ServerData_RankingBest;
     }
 
     private object Parser_Notice(string _serverData) {
-        ServerData_Notice serverData = JsonUtility.FromJson<ServerData_Notice>(_serverData);
-        return serverData;
+        return JsonUtility.FromJson<ServerData_Notice>(_serverData);
     }
 
     private object Parser_CreateUser(string _serverData) {
-        ServerData_CreateUser serverData = JsonUtility.FromJson<ServerData_CreateUser>(_serverData);
-        return serverData;
+        return JsonUtility.FromJson<ServerData_CreateUser>(_serverData);
     }
 
     private ServerData_CreateOrFindEmailId Parser_CreateOrFindEmailId_Google(string _serverData) {
-        ServerData_CreateOrFindEmailId serverData = JsonUtility.FromJson<ServerData_CreateOrFindEmailId>(_serverData);
-        return serverData;
+        return JsonUtility.FromJson<ServerData_CreateOrFindEmailId>(_serverData);
     }
 
 #endregion
@@ -513,7 +505,7 @@ public class NetManager2 : MonoBehaviour {
             if (request.isDone) {
                 // Any status other than 200 counts as a failure, including other 2xx codes; the
                 // parser runs only on a 200 reply.
-                if (request.responseCode != 200) {
+                if (request.responseCode != ServerCode.SUCCESS) {
                     result.SetFail(PResultCode.SERVER_ERROR, NetCode.ToMsg(request.responseCode, request.error));
                 } else {
                     if(_parser != null) {
